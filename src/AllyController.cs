@@ -21,7 +21,7 @@ public class AllyController : MonoBehaviour
     {
       SetAllysAttributes();
       // First hit is delayed by one full attack interval after spawning, not immediate.
-      attackTimer = Time.time + attack;
+      attackTimer = Time.time + attackDropRepairTime;
     }
 
     // Update is called once per frame
@@ -34,7 +34,7 @@ public class AllyController : MonoBehaviour
         // Skips enemies already at zero or below, so a dying enemy is not hit again.
         if(hit.tag == "Enemy" && attackTimer <= Time.time && hit.gameObject.GetComponent<EnemyController>().life > 0){
             hit.gameObject.GetComponent<EnemyController>().life -= damage;
-            attackTimer = Time.time + attack;
+            attackTimer = Time.time + attackDropRepairTime;
         }
     }
     void SetAllysAttributes(){
