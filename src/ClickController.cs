@@ -57,10 +57,9 @@ public class ClickController : MonoBehaviour
         foreach(GameObject b in alliesBtn)
         {
             Debug.Log("BOTAAO = " + b.name);
-            // Button names must parse as integers or Convert throws. A button is shown only when
-            // money is strictly greater than its number, so with money 5 a button named "5" stays
-            // hidden.
-            if(Convert.ToInt32(b.name) >= money){
+            // Button names must parse as integers or Convert throws. A button is hidden only when
+            // its number is greater than money, so with money 5 a button named "5" is shown.
+            if(Convert.ToInt32(b.name) > money){
                 b.SetActive(false);
             }else{
                 b.SetActive(true);
