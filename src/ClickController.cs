@@ -70,7 +70,7 @@ public class ClickController : MonoBehaviour
     public void SetTargetChild(){
         // A quad keeps its first unit; later clicks on an occupied quad change nothing.
         if(!clickedObject.GetComponent<QuadController>().quadChild){
-            clickedObject.GetComponent<QuadController>().quadChild = selectedUnit;
+            clickedObject.GetComponent<QuadController>().quadChild = Instantiate(selectedUnit, clickedObject.transform.position, Quaternion.identity);
         }
     }
 }
