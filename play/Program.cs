@@ -17,11 +17,11 @@ public static class Program
     {
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Build();
+        var camera = click.mainCamera.transform.position;
         string line;
         while ((line = Console.ReadLine()) != null)
         {
             var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
-            var camera = click.mainCamera.transform.position;
             if (words.Length == 3 && words[0] == "click" && float.TryParse(words[1], out float x) && float.TryParse(words[2], out float z))
                 Engine.Click(new Vector3(x - camera.x, z - camera.z, 0));
             else if (words.Length == 2 && words[0] == "wait" && float.TryParse(words[1], out float seconds))
