@@ -17,13 +17,12 @@ public static class Program
     {
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Build();
-        var camera = click.mainCamera.transform.position;
         string line;
         while ((line = Console.ReadLine()) != null)
         {
             var words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
             if (words.Length == 3 && words[0] == "click" && float.TryParse(words[1], out float x) && float.TryParse(words[2], out float z))
-                Engine.Click(new Vector3(x - camera.x, z - camera.z, 0));
+                ClickAt(x, z);
             else if (words.Length == 2 && words[0] == "wait" && float.TryParse(words[1], out float seconds))
                 for (int frame = 0; frame < Math.Round(seconds / 0.02f); frame++) Engine.Frame();
             else
@@ -89,6 +88,13 @@ public static class Program
                 Place(quad, column * 0.3f, 0, row * 0.3f);
             }
         }
+    }
+
+    // A click at world x, z, as the camera sees it.
+    public static void ClickAt(float x, float z)
+    {
+        var camera = click.mainCamera.transform.position;
+        Engine.Click(new Vector3(x - camera.x, z - camera.z, 0));
     }
 
     static GameObject Scene(string name)

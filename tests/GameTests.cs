@@ -9,7 +9,7 @@ public class GameTests
 {
     static GameObject[] Find(string tag) => GameObject.FindGameObjectsWithTag(tag);
 
-    static void ClickAt(Vector3 world) => Engine.Click(new Vector3(world.x, world.z, 0));
+    static void ClickAt(Vector3 world) => Program.ClickAt(world.x, world.z);
 
     static string ShownButtons() => string.Join(" ", Program.click.alliesBtn.Where(b => b.activeSelf).Select(b => b.name));
 
