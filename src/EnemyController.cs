@@ -29,6 +29,8 @@ public class EnemyController : MonoBehaviour
           // second at 50 steps per second.
           rb.MovePosition(transform.position + Vector3.left * speed);
         }
+        // Set again by OnTriggerStay in each physics step while an ally with life is in the trigger.
+        attacking = false;
     }
 
     // Update is called once per frame
@@ -38,7 +40,8 @@ public class EnemyController : MonoBehaviour
     }
 
     void OnTriggerStay(Collider hit){
-        // Only allies still above zero life are hit, at most once per attack interval.
+        // Stops walking while it stands in an ally with life; such allies are hit at most once per attack interval.
+        if(hit.tag == "Ally" && hit.gameObject.GetComponent<AllyController>().life > 0) attacking = true;
         if(hit.tag == "Ally" && attackTimer <= Time.time && hit.gameObject.GetComponent<AllyController>().life > 0){
             hit.gameObject.GetComponent<AllyController>().life -= damage;
             attackTimer = Time.time + attack;

@@ -94,7 +94,6 @@ public class GameTests
     public void AttackQuadHitsAnEnemyInItsTriggerOnceEachThreeSecondsDownToZero()
     {
         var enemy = EnemyBesideAnAlly(1, 0.1f);
-        enemy.attacking = true;
         Engine.Frame();
         var ally = Find("Ally").Single().GetComponent<AllyController>();
         Assert.Equal((20, 5), (ally.life, ally.damage));
@@ -103,18 +102,16 @@ public class GameTests
     }
 
     [Fact]
-    public void EnemyWalksLeftAndHitsAnAllyInItsTriggerOnceASecondDownToZero()
+    public void EnemyStopsAtAnAllyHitsItOnceASecondDownToZeroThenWalksOn()
     {
         var enemy = EnemyBesideAnAlly(2, 0.19f);
         Engine.Frame();
         Assert.Equal((20, 4, 0.0028f), (enemy.life, enemy.damage, enemy.speed));
         float x = enemy.transform.position.x;
-        Engine.Frame();
-        Assert.Equal(x - 0.0028f, enemy.transform.position.x, 1e-5f);
-        enemy.attacking = true;
         var ally = Find("Ally").Single().GetComponent<AllyController>();
         Assert.Equal(new[] { 1.0, 2.0, 3.0, 4.0, 5.0 }, Hits(() => ally.life, 8));
         Assert.Equal(0, ally.life);
+        Assert.Equal(x - 3 * 0.14f, enemy.transform.position.x, 0.01f);
     }
 
     [Fact]
